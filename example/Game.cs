@@ -66,7 +66,7 @@ public class Game {
 		return g;
 	}
 
-	static Camera Screen(string name, float x, float y, GameObject parent = null) {
+	static Camera Screen_camera(string name, float x, float y, GameObject parent = null) {
 		var c = Make(name, x, y, parent);
 		c.transform.position = new Vector3(x, y, -10);
 		return c.AddComponent<Camera>();
@@ -107,42 +107,42 @@ public class Game {
 		var menu = Make("manage_menu", 0, 0).AddComponent<manage_menu>();
 		menu.simulate_tap_with_mouse = mouse;
 		menu.GUI_Layer = 1 << gui;
-		menu.screen_logo = Screen("logo_camera", 0, 0);
+		menu.screen_logo = Screen_camera("logo_camera", 0, 0);
 		Sprite("logo", 0, 0);
-		menu.screen_home = Screen("home_camera", 10, 0);
+		menu.screen_home = Screen_camera("home_camera", 10, 0);
 		menu.ico_start = Icon("ico_start", 10, 1);
 		menu.ico_credits = Icon("ico_credits", 8.2f, -1);
 		Icon("ico_options", 9.4f, -1);
 		Icon("ico_social", 10.6f, -1);
 		menu.ico_sound_on_off = Icon("ico_sound", 11.8f, -1);
 		menu.ico_sound_on_off.AddComponent<sound_on_off_c>();
-		menu.home_background = Screen("home_background_camera", 20, 0);
+		menu.home_background = Screen_camera("home_background_camera", 20, 0);
 		Sprite("home_background", 20, 0);
-		menu.screen_credits = Screen("credits_camera", 30, 0);
+		menu.screen_credits = Screen_camera("credits_camera", 30, 0);
 		Text("Credits", 30, 1);
 		Icon("ico_back", 33, -1.8f);
-		menu.menu_background = Screen("menu_background_camera", 40, 0);
+		menu.menu_background = Screen_camera("menu_background_camera", 40, 0);
 		Sprite("menu_background", 40, 0);
-		menu.screen_loading = Screen("loading_camera", 50, 0);
+		menu.screen_loading = Screen_camera("loading_camera", 50, 0);
 		Text("Loading...", 50, 1);
 		Icon("ico_back", 53, -1.8f);
-		menu.screen_world_select = Screen("world_select_camera", 60, 0);
+		menu.screen_world_select = Screen_camera("world_select_camera", 60, 0);
 		for (int w = 0; w < stages.Length; w++) {
 			var ico = Icon("world_icon", 59 + 2 * w, 0).AddComponent<world_icon>();
 			ico.world_n = w;
 			ico.manage_menu_obj = menu.gameObject;
-			Text("World " + (w + 1), 0, -0.8f, ico.gameObject).transform.position = new Vector3(59 + 2 * w, -0.8f, 0);
+			Text("World " + (w + 1), 59 + 2 * w, -0.8f, ico.gameObject);
 		}
 		Icon("ico_back", 63, -1.8f);
 		// world 2 has no background of its own: the menu's stands in
-		menu.world_background = new[] { Screen("world_background_camera", 70, 0), null };
+		menu.world_background = new[] { Screen_camera("world_background_camera", 70, 0), null };
 		menu.world_background[0].enabled = false;
 		Sprite("world_background", 70, 0);
 		menu.stage_screens_pivot = Make("stage_screens", 0, 20).transform;
 		menu.select_screens_spacing = 10;
 
 		var list = Make("select_stage", 0, 0).AddComponent<select_stage>();
-		list.my_camera = Screen("stage_list_camera", 0, 0, list.gameObject);
+		list.my_camera = Screen_camera("stage_list_camera", 0, 0, list.gameObject);
 		list.my_camera.enabled = false;
 		Icon("ico_back", 3, -1.8f, list.gameObject);
 		var stage = Icon("Ico_stage", 0, 0).AddComponent<stage_ico_c>();
@@ -160,7 +160,7 @@ public class Game {
 
 	// a parking stage: the car comes before the bay, so its speed is measured before the bay reads it
 	void Stage() {
-		Screen("stage_camera", 0, 0);
+		Screen_camera("stage_camera", 0, 0);
 		var cars = Make("CarCollection", 0, 0);
 		var car = Sprite("car", -2, 0, cars);
 		car.tag = "Car";

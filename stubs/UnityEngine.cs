@@ -62,8 +62,8 @@ namespace UnityEngine {
 		public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag).ToArray();
 		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-		public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		Component AddComponent(Type type) {
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (!components.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
@@ -116,9 +116,8 @@ namespace UnityEngine {
 
 	// an orthographic camera looking along z on a screen of 800 by 480, 100 pixels to a unit
 	public class Camera : Behaviour {
-		public Ray ScreenPointToRay(Vector3 point) {
-			return new Ray(transform.position + new Vector3((point.x - 400) / 100, (point.y - 240) / 100, 0), new Vector3(0, 0, 1));
-		}
+		public Ray ScreenPointToRay(Vector3 point) =>
+			new Ray(transform.position + new Vector3((point.x - 400) / 100, (point.y - 240) / 100, 0), new Vector3(0, 0, 1));
 		public Vector3 WorldToScreenPoint(Vector3 point) {
 			var d = point - transform.position;
 			return new Vector3(d.x * 100 + 400, d.y * 100 + 240, d.z);
@@ -132,7 +131,7 @@ namespace UnityEngine {
 	// a box
 	public class Collider : Component {
 		public Vector3 size = new Vector3(1, 1, 1);
-		public Bounds bounds { get { return new Bounds { center = transform.position, size = size }; } }
+		public Bounds bounds => new Bounds { center = transform.position, size = size };
 	}
 
 	public struct Bounds {
