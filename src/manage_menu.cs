@@ -345,6 +345,7 @@ public class manage_menu : MonoBehaviour {
 				//---------- Change if is playable ----------
 				if(this_icon.playable==true){
 					this_icon.Is_playable();
+					delay_ongoing=true;
 					Invoke("ICO_world", delay_execution_tap);
 				}
 				//--------- Not playable, inform user -----------
@@ -401,8 +402,8 @@ public class manage_menu : MonoBehaviour {
 	//World ICO
 	private void ICO_world(){
 		Debug.Log("execute ICO_world()");
-		// Reads the stored hit from the original tap. This relies on hit_gui still holding the
-		// world icon when the delayed call runs.
+		// Reads the stored hit from the original tap; input stays blocked until then, so hit_gui
+		// still holds the world icon.
 		world_icon this_icon=(world_icon)hit_gui.transform.gameObject.GetComponent("world_icon");
 		Change_camera(7+this_icon.world_n, 7+this_icon.world_n+game_master._total_stages_in_world_n.Length); //Works for webplayer
 	}

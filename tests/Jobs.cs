@@ -120,7 +120,8 @@ public class Jobs {
 		Assert.Contains("manage_menu plays tap_error_sfx", run);
 		Assert.Contains("world_icon animates tap_icon_error", run);
 		Assert.DoesNotContain("[stage_list_camera]", Shown());
-		Tap("world_icon", 0);
+		// a tap elsewhere while the world opens is not read
+		Run("tap " + Point("world_icon", 0), "tap 10 10", "wait 1");
 		Assert.Contains("[stage_list_camera] ico_back (700 60) Ico_stage (160 340) text \"1\"", Shown());
 	}
 
