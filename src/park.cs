@@ -50,8 +50,8 @@ public class park : MonoBehaviour {
 					{
 						stage_master.star_number = 1;
 					}
-					stage_master victory = (stage_master)stage_master_obj.GetComponent ("stage_master");
-					victory.Victory ();
+					stage_master stage_master_obj_c = (stage_master)stage_master_obj.GetComponent ("stage_master");
+					stage_master_obj_c.Victory ();
 				} 
 				else if (sure <= 0)
 				{
@@ -61,8 +61,8 @@ public class park : MonoBehaviour {
 					Destroy (GameObject.Find ("CarCollection"));
 					Destroy (GameObject.Find ("_TouchDriveProManager"));
 					stage_master.star_number = 0;
-					stage_master victory = (stage_master)stage_master_obj.GetComponent ("stage_master");
-					victory.Defeat ();
+					stage_master stage_master_obj_c = (stage_master)stage_master_obj.GetComponent ("stage_master");
+					stage_master_obj_c.Defeat ();
 				}
 			}
 	}
